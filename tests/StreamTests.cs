@@ -38,7 +38,7 @@ public unsafe class StreamTests
     public void FileBufSetBufferFailsWithoutFileOrForOneByte()
     {
         Assert.True(Module1.FileBufSetBuffer(New<std.hj>(88u), null, 32) == null);
-        std.hj* b = FileBuf("ab", out _iobuf* file);
+        std.hj* b = FileBuf("ab", out _);
         sbyte* before = Module1.biw((std.bu*)b);
         Assert.True(Module1.FileBufSetBuffer(b, null, 1) == null);
         Assert.Equal((nint)before, (nint)Module1.biw((std.bu*)b));
@@ -69,7 +69,7 @@ public unsafe class StreamTests
     [Fact]
     public void FileBufImbueKeepsOnlyAConvertingFacet()
     {
-        std.hj* b = FileBuf("ab", out _iobuf* file);
+        std.hj* b = FileBuf("ab", out _);
         std.locale* locale = New<std.locale>(4u);
         int* facet = New<int>(4u);
         *(int*)locale = (int)facet;
@@ -87,7 +87,7 @@ public unsafe class StreamTests
     [Fact]
     public void FileBufLockHoldsOffAnotherThreadUntilUnlock()
     {
-        std.hj* b = FileBuf("", out _iobuf* file);
+        std.hj* b = FileBuf("", out _);
         Module1.FileBufLock(b);
         Module1.FileBufLock(b);
         var other = new Thread(() =>
