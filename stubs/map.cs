@@ -33,13 +33,12 @@ internal partial class Module1
         *(byte*)((nint)head + 20) = 1;
         *(byte*)((nint)head + 21) = 1;
         int root = TreeCopy(*(int*)(*(int*)((nint)_Right + 4) + 4), (int)head, (int)head);
-        head[1] = root;
-        head[0] = head[2] = root;
-        while (root != (int)head && *(int*)head[0] != (int)head)
+        head[0] = head[1] = head[2] = root;
+        while (*(int*)head[0] != (int)head)
         {
             head[0] = *(int*)head[0];
         }
-        while (root != (int)head && *(int*)(head[2] + 8) != (int)head)
+        while (*(int*)(head[2] + 8) != (int)head)
         {
             head[2] = *(int*)(head[2] + 8);
         }
