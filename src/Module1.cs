@@ -10,14 +10,14 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool BegDataPlayFile(DMPlugin.DataManagerRT* b)
     {
-        return *(sbyte*)((byte*)b + (12)) != 0;
+        return *((byte*)b + 12) != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool BegDataRecord(DMPlugin.DataManagerRT* b)
     {
         // Converts the int at offset 80 with bbo.
-        return bbo(*((int*)b + 80 / 4));
+        return bbo(*(int*)((nint)b + 80));
     }
 
     /// <summary>
@@ -111,9 +111,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int FileBufPutBackFail(std.hj* b, int _Meta)
     {
-        if (biw((std.bu*)b) != null && (nuint)(nint)biv((std.bu*)b) < (nuint)(nint)biw((std.bu*)b))
+        if (biw((std.bu*)b) != null && biv((std.bu*)b) < biw((std.bu*)b))
         {
-            if (_Meta == -1 || (byte)(*(sbyte*)((nint)biw((std.bu*)b) - 1)) == _Meta)
+            if (_Meta == -1 || *(byte*)(biw((std.bu*)b) - 1) == _Meta)
             {
                 bja((std.bu*)b);
                 return _Meta == -1 ? 0 : _Meta;
@@ -134,10 +134,10 @@ internal partial class Module1
 
             // The one-byte put-back slot at offset 72 holds a single character. If the get pointer
             // already points at it, the slot is in use and the call fails with -1.
-            std.hj* putBack = (std.hj*)((nint)b + 72);
-            if ((nint)biw((std.bu*)b) != (nint)putBack)
+            sbyte* putBack = (sbyte*)((nint)b + 72);
+            if (biw((std.bu*)b) != putBack)
             {
-                *(sbyte*)putBack = (sbyte)_Meta;
+                *putBack = (sbyte)_Meta;
                 amq(b);
                 return _Meta;
             }
@@ -159,7 +159,7 @@ internal partial class Module1
             int mode = (_Buffer == null && _Count == 0L) ? 4 : 0;
             if (setvbuf((_iobuf*)file, _Buffer, mode, (uint)_Count) == 0)
             {
-                amm(b, (_iobuf*)(*(int*)((nint)b + 84)), std.hj._Initfl._Openfl);
+                amm(b, (_iobuf*)file, std.hj._Initfl._Openfl);
                 return (std.bu*)b;
             }
         }
@@ -191,12 +191,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ushort WStringBufPutBackFail(std.ho* b, ushort _Meta)
     {
-        if (bjf((std.bv*)b) != null && (nuint)(nint)bjf((std.bv*)b) > (nuint)(nint)bje((std.bv*)b))
+        if (bjf((std.bv*)b) != null && bjf((std.bv*)b) > bje((std.bv*)b))
         {
             if (_Meta != 65535)
             {
-                char* p = (char*)((nint)bjf((std.bv*)b) - 2);
-                if (_Meta != *(ushort*)p && (*(int*)((nint)b + 64) & 2) != 0)
+                if (_Meta != *(bjf((std.bv*)b) - 1) && (*(int*)((nint)b + 64) & 2) != 0)
                 {
                     return 65535;
                 }
@@ -224,7 +223,7 @@ internal partial class Module1
         {
             return 65535;
         }
-        if ((nuint)(nint)bjf((std.bv*)b) < (nuint)(nint)bji((std.bv*)b))
+        if (bjf((std.bv*)b) < bji((std.bv*)b))
         {
             return *(ushort*)bjf((std.bv*)b);
         }
@@ -232,9 +231,9 @@ internal partial class Module1
         {
             // Only extends when the put pointer or the mark lies past the current get position.
             // Otherwise there is nothing new and EOF is returned.
-            if ((nuint)(nint)bjh((std.bv*)b) > (nuint)(nint)bjf((std.bv*)b) || (uint)(*(int*)((nint)b + 60)) > (nuint)(nint)bjf((std.bv*)b))
+            if (bjh((std.bv*)b) > bjf((std.bv*)b) || (uint)(*(int*)((nint)b + 60)) > (nuint)bjf((std.bv*)b))
             {
-                if ((uint)(*(int*)((nint)b + 60)) < (nuint)(nint)bjh((std.bv*)b))
+                if ((uint)(*(int*)((nint)b + 60)) < (nuint)bjh((std.bv*)b))
                 {
                     *(int*)((nint)b + 60) = (int)bjh((std.bv*)b);
                 }
@@ -337,7 +336,7 @@ internal partial class Module1
     internal static unsafe std.bf* StringMoveAssign(std.bf* b, std.bf* _Right)
     {
         // Self-move is skipped. Clearing b first would otherwise also clear the source.
-        if ((nint)b != (nint)_Right)
+        if (b != _Right)
         {
             // b's own heap block is released before it takes over the source's contents.
             if (16u <= (uint)(*(int*)((nint)b + 20)))
@@ -352,7 +351,7 @@ internal partial class Module1
             // and the source's pointer is zeroed so the block has one owner.
             if ((uint)(*(int*)((nint)_Right + 20)) < 16u)
             {
-                memmove((void*)b, (void*)_Right, (uint)(*(int*)((nint)_Right + 16) + 1));
+                memmove(b, _Right, (uint)(*(int*)((nint)_Right + 16) + 1));
             }
             else
             {
@@ -400,7 +399,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe std.bp* WStringMoveAssign(std.bp* b, std.bp* _Right)
     {
-        if ((nint)b != (nint)_Right)
+        if (b != _Right)
         {
             if (8u <= (uint)(*(int*)((nint)b + 20)))
             {
@@ -411,7 +410,7 @@ internal partial class Module1
             *(short*)b = 0;
             if ((uint)(*(int*)((nint)_Right + 20)) < 8u)
             {
-                memmove((void*)b, (void*)_Right, (uint)(*(int*)((nint)_Right + 16) * 2 + 2));
+                memmove(b, _Right, (uint)(*(int*)((nint)_Right + 16) * 2 + 2));
             }
             else
             {
@@ -497,7 +496,7 @@ internal partial class Module1
     internal static unsafe void ShortVectorPushBack(std.br* b, short* _Val)
     {
         uint last = (uint)(*(int*)((nint)b + 4));
-        bool inside = (nuint)(nint)_Val < last && (uint)(*(int*)b) <= (nuint)(nint)_Val;
+        bool inside = (nuint)_Val < last && (uint)(*(int*)b) <= (nuint)_Val;
         nint index = ((nint)_Val - *(int*)b) >> 1;
         // Grows by one element only when end has reached capacity end.
         if ((int)last == *(int*)((nint)b + 8))
@@ -515,10 +514,10 @@ internal partial class Module1
         }
         catch
         {
-            delete((void*)dest, (void*)dest);
+            delete(dest, dest);
             throw;
         }
-        *(int*)((nint)b + 4) = *(int*)((nint)b + 4) + 2;
+        *(int*)((nint)b + 4) += 2;
     }
 
     internal static unsafe short* ShortVectorAt(std.br* b, uint _Pos)
@@ -529,7 +528,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ShortVectorInside(std.br* b, short* _Ptr)
     {
-        return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)b + 4)) && (uint)(*(int*)b) <= (nuint)(nint)_Ptr;
+        return (nuint)_Ptr < (uint)(*(int*)((nint)b + 4)) && (uint)(*(int*)b) <= (nuint)_Ptr;
     }
 
     /// <summary>
@@ -557,7 +556,7 @@ internal partial class Module1
         *(int*)b = 0;
         *(int*)((nint)b + 4) = 0;
         *(int*)((nint)b + 8) = 0;
-        if ((nint)b != (nint)_Right)
+        if (b != _Right)
         {
             ChannelVectorTidy(b);
             bhg((std._Container_base0*)b, (std._Container_base0*)_Right);
@@ -600,7 +599,7 @@ internal partial class Module1
     internal static unsafe void ChannelVectorPushBack(std.hb* b, GPRConfiguration.Channel* _Val)
     {
         uint last = (uint)(*(int*)((nint)b + 4));
-        bool inside = (nuint)(nint)_Val < last && (uint)(*(int*)b) <= (nuint)(nint)_Val;
+        bool inside = (nuint)_Val < last && (uint)(*(int*)b) <= (nuint)_Val;
         nint index = ((nint)_Val - *(int*)b) / 52;
         if ((int)last == *(int*)((nint)b + 8))
         {
@@ -617,10 +616,10 @@ internal partial class Module1
         }
         catch
         {
-            delete((void*)dest, (void*)dest);
+            delete(dest, dest);
             throw;
         }
-        *(int*)((nint)b + 4) = *(int*)((nint)b + 4) + 52;
+        *(int*)((nint)b + 4) += 52;
     }
 
     /// <summary>
@@ -629,7 +628,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ChannelVectorAssignMove(std.hb* b, std.hb* _Right)
     {
-        if ((nint)b != (nint)_Right)
+        if (b != _Right)
         {
             ChannelVectorTidy(b);
             bhg((std._Container_base0*)b, (std._Container_base0*)_Right);
@@ -645,7 +644,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool ChannelVectorInside(std.hb* b, GPRConfiguration.Channel* _Ptr)
     {
-        return (nuint)(nint)_Ptr < (uint)(*(int*)((nint)b + 4)) && (uint)(*(int*)b) <= (nuint)(nint)_Ptr;
+        return (nuint)_Ptr < (uint)(*(int*)((nint)b + 4)) && (uint)(*(int*)b) <= (nuint)_Ptr;
     }
 
     /// <summary>
@@ -922,7 +921,7 @@ internal partial class Module1
     internal static unsafe void DoubleVectorPushBack(std.ha* b, double* _Val)
     {
         uint last = (uint)(*(int*)((nint)b + 4));
-        bool inside = (nuint)(nint)_Val < last && (uint)(*(int*)b) <= (nuint)(nint)_Val;
+        bool inside = (nuint)_Val < last && (uint)(*(int*)b) <= (nuint)_Val;
         nint index = ((nint)_Val - *(int*)b) >> 3;
         if ((int)last == *(int*)((nint)b + 8))
         {
@@ -939,10 +938,10 @@ internal partial class Module1
         }
         catch
         {
-            delete((void*)dest, (void*)dest);
+            delete(dest, dest);
             throw;
         }
-        *(int*)((nint)b + 4) = *(int*)((nint)b + 4) + 8;
+        *(int*)((nint)b + 4) += 8;
     }
     #endregion "std::vector<double>"
 
@@ -970,7 +969,7 @@ internal partial class Module1
     internal static unsafe void IntVectorPushBack(std.hc* b, int* _Val)
     {
         uint last = (uint)(*(int*)((nint)b + 4));
-        bool inside = (nuint)(nint)_Val < last && (uint)(*(int*)b) <= (nuint)(nint)_Val;
+        bool inside = (nuint)_Val < last && (uint)(*(int*)b) <= (nuint)_Val;
         nint index = ((nint)_Val - *(int*)b) >> 2;
         if ((int)last == *(int*)((nint)b + 8))
         {
@@ -987,10 +986,10 @@ internal partial class Module1
         }
         catch
         {
-            delete((void*)dest, (void*)dest);
+            delete(dest, dest);
             throw;
         }
-        *(int*)((nint)b + 4) = *(int*)((nint)b + 4) + 4;
+        *(int*)((nint)b + 4) += 4;
     }
 
     internal static unsafe void IntVectorDestroy(std.hc* b)
@@ -1008,7 +1007,7 @@ internal partial class Module1
     internal static unsafe void IntVectorAppend(std.hc* b, int* _Val)
     {
         uint last = (uint)(*(int*)((nint)b + 4));
-        bool inside = (nuint)(nint)_Val < last && (uint)(*(int*)b) <= (nuint)(nint)_Val;
+        bool inside = (nuint)_Val < last && (uint)(*(int*)b) <= (nuint)_Val;
         nint index = ((nint)_Val - *(int*)b) >> 2;
         if ((int)last == *(int*)((nint)b + 8))
         {
@@ -1028,7 +1027,7 @@ internal partial class Module1
             delete(dest, dest);
             throw;
         }
-        *(int*)((nint)b + 4) = *(int*)((nint)b + 4) + 4;
+        *(int*)((nint)b + 4) += 4;
     }
     #endregion "std::vector<int>"
 
@@ -1039,7 +1038,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe gw* HandleConstruct(gw* b, DataManagerNET.DataManager t)
     {
-        IntPtr p = (IntPtr)GCHandle.Alloc((object)t);
+        IntPtr p = (IntPtr)GCHandle.Alloc(t);
         *(int*)b = (int)p.ToPointer();
         return b;
     }
