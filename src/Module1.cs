@@ -820,8 +820,8 @@ internal partial class Module1
         anw((std.ii*)b);
         *(int*)((nint)b + 16) = 0;
         *(int*)((nint)b + 20) = 0;
-        *(short*)((nint)b + 24) = 32767;
-        *(short*)((nint)b + 26) = -32768;
+        *(short*)((nint)b + 24) = short.MaxValue;
+        *(short*)((nint)b + 26) = short.MinValue;
     }
     #endregion "DataManager points and matrix"
 

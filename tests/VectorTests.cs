@@ -76,7 +76,7 @@ public unsafe class VectorTests
         Module1.MatrixClear(matrix);
         Assert.False(Mapped(block));
         Assert.Equal(0, *(int*)matrix);
-        Assert.Equal((32767, -32768), (*(short*)((nint)matrix + 24), *(short*)((nint)matrix + 26)));
+        Assert.Equal((short.MaxValue, short.MinValue), (*(short*)((nint)matrix + 24), *(short*)((nint)matrix + 26)));
     }
 
     [Fact]
