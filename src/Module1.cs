@@ -69,9 +69,9 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DestroyStreamMember(std.he* b)
     {
-        std.he* p = (std.he*)((nint)b + 96);
-        alc(p);
-        bij((std.ce*)p);
+        std.he* ios = (std.he*)((nint)b + 96);
+        alc(ios);
+        bij((std.ce*)ios);
     }
 
     /// <summary>
@@ -448,7 +448,7 @@ internal partial class Module1
         return b;
     }
 
-    internal static unsafe std.hp* AllocatorConstruct(std.hp* b, std.hp* p)
+    internal static unsafe std.hp* AllocatorConstruct(std.hp* b, std.hp* _Right)
     {
         return b;
     }
@@ -534,7 +534,7 @@ internal partial class Module1
     /// <summary>
     /// Elements here need no destruction.
     /// </summary>
-    internal static unsafe void ShortVectorDestroyRange(std.br* b, short* p, short* s)
+    internal static unsafe void ShortVectorDestroyRange(std.br* b, short* _First, short* _Last)
     {
     }
     #endregion "std::vector<short>"
@@ -668,7 +668,7 @@ internal partial class Module1
         *(int*)((nint)b + 8) = 0;
     }
 
-    internal static unsafe void ChannelVectorDestroyRange(std.hb* b, GPRConfiguration.Channel* p, GPRConfiguration.Channel* s)
+    internal static unsafe void ChannelVectorDestroyRange(std.hb* b, GPRConfiguration.Channel* _First, GPRConfiguration.Channel* _Last)
     {
     }
     #endregion "std::vector<GPRConfiguration::Channel>"
@@ -745,11 +745,11 @@ internal partial class Module1
     {
         *(int*)b = 0;
         *(int*)((nint)b + 4) = 0;
-        std.tr1._Ref_count_base* p = (std.tr1._Ref_count_base*)(*(int*)((nint)_Other + 4));
-        GPRConfiguration.RadarConfiguration* s = (GPRConfiguration.RadarConfiguration*)(*(int*)_Other);
-        if (p != null && afj(p))
+        std.tr1._Ref_count_base* rep = (std.tr1._Ref_count_base*)(*(int*)((nint)_Other + 4));
+        GPRConfiguration.RadarConfiguration* ptr = (GPRConfiguration.RadarConfiguration*)(*(int*)_Other);
+        if (rep != null && afj(rep))
         {
-            awx((std.tr1.ic*)b, s, p);
+            awx((std.tr1.ic*)b, ptr, rep);
         }
         return b;
     }
@@ -1038,8 +1038,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe gw* HandleConstruct(gw* b, DataManagerNET.DataManager t)
     {
-        IntPtr p = (IntPtr)GCHandle.Alloc(t);
-        *(int*)b = (int)p.ToPointer();
+        IntPtr handle = (IntPtr)GCHandle.Alloc(t);
+        *(int*)b = (int)handle.ToPointer();
         return b;
     }
 
